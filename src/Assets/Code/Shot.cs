@@ -278,7 +278,7 @@ public class Shot : MonoBehaviour
         }
         else if (PlayerPrefs.GetInt("countbigclip") == 6)
         {
-            indexgun1 = PlayerPrefs.GetInt("countbigclip") + 6;
+            indexgun1 = PlayerPrefs.GetInt("countbigclip") + 5;
         }
 
         else

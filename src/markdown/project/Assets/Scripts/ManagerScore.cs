@@ -183,6 +183,9 @@ public class ManagerScore : MonoBehaviour {
 		}
 
 		Earned.text = (scoreTarget*2).ToString();
+		if(scoreTarget*2 > PlayerPrefs.GetInt("scoreMax")){
+			PlayerPrefs.SetInt("scoreMax", scoreTarget*2);
+		}
 		TotalTargetScore = scoreTarget*2;
 
 		if(isNewCompleteLevel){
