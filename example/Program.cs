@@ -114,6 +114,8 @@ public static class Host
                 value = value is IList list ? list[i] : value is GameObject go ? go.transform.GetChild(i).gameObject : ((Transform)value).GetChild(i);
             else
             {
+                if (value is GameObject go && go.GetType().GetMember(name).Length == 0)
+                    value = Engine.Components.First(c => c.gameObject == go && c.GetType().GetMember(name).Length > 0);
                 var t = value?.GetType() ?? type;
                 var member = t.GetMember(name, Members).First();
                 value = member is FieldInfo f ? f.GetValue(value) : ((PropertyInfo)member).GetValue(value);

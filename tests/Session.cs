@@ -10,6 +10,7 @@ using UnityEngine;
 sealed class Session
 {
     readonly StringWriter output = new StringWriter();
+    int read;
 
     public Session(string prefs = "", int seed = 1)
     {
@@ -25,11 +26,13 @@ sealed class Session
         Host.Start();
     }
 
+    // What the commands printed, and what was printed since the last Run.
     public string Run(params string[] commands)
     {
-        int from = output.GetStringBuilder().Length;
         foreach (var c in commands) Host.Execute(c);
-        return output.ToString().Substring(from);
+        var text = output.ToString().Substring(read);
+        read += text.Length;
+        return text;
     }
 
     public static int Pref(string key) => PlayerPrefs.GetInt(key);
