@@ -111,7 +111,7 @@ public static class Host
         foreach (var name in names.Skip(1))
         {
             if (int.TryParse(name, out int i))
-                value = value is IList list ? list[i] : value is GameObject go ? go.transform.GetChild(i).gameObject : ((Transform)value).GetChild(i);
+                value = value is IList list ? list[i] : ((value as Component)?.gameObject ?? (GameObject)value).transform.GetChild(i).gameObject;
             else
             {
                 if (value is GameObject go && go.GetType().GetMember(name).Length == 0)

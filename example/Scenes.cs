@@ -339,8 +339,7 @@ static class Scenes
             bullet.TrasGunSung = blasts;
             bullet.speed = 6;
         });
-        if (n == 18 || n == 20 || n == 25 || n == 30) manager.boss = Goblin(enemies.transform, 11, 0, 10, -1, -4.2f);
-        Fill(manager);
+        Fill(manager).boss = n == 18 || n == 20 || n == 25 || n == 30 ? Goblin(enemies.transform, 11, 0, 10, -1, -4.2f) : null;
         if (n == 1)
             foreach (var (x, y) in new[] { (2f, 1f), (4f, -1f), (0f, -2f) })
             {

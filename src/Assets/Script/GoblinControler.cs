@@ -480,7 +480,7 @@ public class GoblinControler : MonoBehaviour {
         }
         if (other.gameObject.tag == "bumboom")
         {
-            dist = Vector3.Distance(other.gameObject.transform.position, transform.GetChild(3).gameObject.transform.position);
+            dist = Vector3.Distance(other.gameObject.transform.position, new Vector3(transform.GetChild(3).gameObject.transform.position.x, transform.GetChild(3).gameObject.transform.position.y, 0));
 
             dameindex = ManagerItem.Instance.dameBoom;
             if (dist < 0.4f)
