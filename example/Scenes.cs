@@ -156,8 +156,9 @@ static class Scenes
         var anim = body.AddComponent<Animator>();
         anim.defaultState = "move";
         anim.Map("khien", "bat khien");
-        Fill(body.AddComponent<SetP>()).dameAttackHouse = 0.03f;
-        body.GetComponent<SetP>().EXCoin.SetActive(false);
+        var setp = Fill(body.AddComponent<SetP>());
+        setp.dameAttackHouse = 0.03f;
+        setp.EXCoin.SetActive(false);
         if (kind == 9) anim.AddEvent("attack", 0.5f, () => body.SendMessage("ExPhuThuy"));
         else if (k.tag == "sung") anim.AddEvent("attack", 0.5f, () => body.SendMessage("SetMoveSungBan"));
         else anim.AddEvent("attack", 1f, () => { body.SendMessage("Attack"); body.SendMessage("AttackSound"); }, true);
