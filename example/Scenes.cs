@@ -96,6 +96,9 @@ static class Scenes
         Fill(ui);
         ui.PanelLoader.SetActive(false);
         ui.objIntro.SetActive(false);
+        ui.MenuGameObj.SetActive(false);
+        ui.ShopGameObj.SetActive(false);
+        foreach (var xam in typeof(UIStartGame).GetFields().Where(x => x.Name.StartsWith("Xam"))) ((GameObject)xam.GetValue(ui)).SetActive(false);
         ui.Igslider.fillAmount = 0;
         foreach (var (text, value) in new[] { ("BigClipText", "6"), ("BigClipCoin", "500"), ("ShotUpgradeCoin", "800"), ("uziAmmoCoin", "300"), ("uziUpgrade", "3000"),
             ("m16AmmoCoin", "350"), ("m16Upgrade", "3500"), ("boomAmmoCoin", "100"), ("boomUpgrade", "1000"), ("fireAmmoCoin", "120"), ("fireUpgrade", "1500"),
@@ -321,6 +324,8 @@ static class Scenes
         {
             for (int i = 0; i < size; i++) Goblin(wave.transform, kinds[kinds.Count - 1 - (w * size + i) % kinds.Count], w * size + i);
         }, true);
+        // The first wave of levels 1, 3, 6, 7 and 13 shows the item they bring in; ManagerEmnemy drops it once the item is owned.
+        if (new[] { 1, 3, 6, 7, 13 }.Contains(n)) manager.SumDemoItem.Add(manager.TrasSumEmnemy.GetChild(0).gameObject);
         for (int row = 1; row <= 5; row++)
         {
             manager.PointTarget.Add(Obj("Target" + row, enemies.transform, -5.5f, 3 - row));

@@ -104,7 +104,7 @@ public class LevelTests
     [Fact]
     public void ItemsAreThrownAtThePointerFreezeBombAndBurnThenWearOff()
     {
-        var game = new Session("openlevel=5 boom=1 countboom=1 fire=1 countfire=1 tulanh=1 counttulanh=1");
+        var game = new Session("openlevel=5 boom=1 countboom=2 fire=1 countfire=1 tulanh=1 counttulanh=1");
         game.Run("load level2", "wait 3");
         var goblins = Enemies();
         var first = goblins.OrderBy(g => g.transform.position.x).First();
@@ -117,6 +117,9 @@ public class LevelTests
         Assert.Equal(frozen, first.transform.position);
 
         float health = first.dameGoblin;
+        Throw(game, 1, Centre(first));
+        Assert.Equal(health - 80, first.dameGoblin);
+        first.dameGoblin = health = 1000;
         Throw(game, 1, Centre(first));
         Assert.Equal(health - 80, first.dameGoblin);
         Assert.Equal("0", ManagerItem.Instance.countBoom.text);
@@ -164,6 +167,10 @@ public class LevelTests
         Clear(game);
         game.Run("wait 3");
         Assert.Equal("win", ManagerScore.Instance.animCanvas.state);
+
+        game = new Session("openlevel=5 fire=1");
+        game.Run("load level3", "wait 1");
+        Assert.Equal(1, ManagerEmnemy.Instance.indexcountspawn);
     }
 
     [Fact]

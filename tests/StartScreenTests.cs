@@ -41,13 +41,16 @@ public class StartScreenTests
     }
 
     [Fact]
-    public void BackFromALevelReopensTheShop()
+    public void BackFromALevelReopensTheShopOrTheMapAtTheProgress()
     {
-        var game = new Session();
+        var game = new Session("openlevel=12");
         game.Run("load level2", "call UIManaer.BackShopGame", "wait 2");
         Assert.Equal("StartGame", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.True(UIStartGame.ins.ShopGameObj.activeSelf);
         Assert.False(UIStartGame.ins.StartGameObj.activeSelf);
+        game.Run("load level3", "wait 1", "call UIManaer.BackMenuGame", "wait 3");
+        Assert.True(UIStartGame.ins.MenuGameObj.activeSelf && !UIStartGame.ins.ShopGameObj.activeSelf);
+        Assert.Equal(0.033f * 12 + 0.053f, UIStartGame.ins.myScrollRect.horizontalNormalizedPosition);
     }
 
     [Fact]
@@ -121,6 +124,10 @@ public class StartScreenTests
         Assert.True(ui.IgUzi[0].activeSelf && ui.IgM16[0].activeSelf);
         game.Run("call UIStartGame.StoreExplosion");
         Assert.True(ui.ExplosionObj.activeSelf && ui.XanhExplosion.activeSelf && !ui.WeaponsObj.activeSelf);
+
+        game = new Session("coinsum=800");
+        ui = UIStartGame.ins;
+        Assert.True(ui.XanhShotGunUpgrade.activeSelf && !ui.XamShotGunUpgrade.activeSelf);
     }
 
     [Fact]

@@ -243,6 +243,7 @@ namespace UnityEngine
         internal static void Changed(GameObject go, bool on)
         {
             if (building) return;
+            if (!on) overlaps.RemoveWhere(p => p.Item1.gameObject == go || p.Item2.gameObject == go);
             foreach (var c in go.components.ToList())
             {
                 if (c is Animator a && on) a.Play(a.defaultState);
