@@ -33,7 +33,11 @@ namespace GoogleMobileAds.Api
         public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
         public void LoadAd(AdRequest request) => loaded = true;
         public bool IsLoaded() => loaded;
-        public void Show() => Console.WriteLine("GoogleMobileAds: interstitial " + adUnitId);
+        public void Show()
+        {
+            loaded = false;
+            Console.WriteLine("GoogleMobileAds: interstitial " + adUnitId);
+        }
     }
 
     // Shown, it is watched to the end: its reward event is raised.

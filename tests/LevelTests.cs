@@ -99,6 +99,15 @@ public class LevelTests
         game.Run("wait 1", "release");
         Assert.Equal(0, Session.Pref("countgun3"));
         Assert.True(UIManaer.Instance.BuyAmmoObj.activeSelf);
+
+        game = new Session("openlevel=5 gun2=1 countgun2=1 gun3=1 countgun3=1");
+        game.Run("load level2", "wait 1");
+        foreach (var (gun, bullets) in new[] { ("Gun2", Shot.instance.Bullet2), ("Gun3", Shot.instance.Bullet3) })
+        {
+            game.Run("call Shot." + gun, "touch 0 -8", "wait 0.25");
+            Assert.Equal(9, bullets.Count);
+            game.Run("release", "wait 0.5");
+        }
     }
 
     [Fact]
@@ -140,6 +149,15 @@ public class LevelTests
         game.Run("wait 1", "call Shot.Clickdown 1", "move 0 0", "call Shot.Clickup 1", "wait 1");
         Assert.Equal(health, first.dameGoblin);
         Assert.False(ThrowSimulation.Instance.ExBoom.activeSelf);
+
+        game = new Session("openlevel=5 fire=1 countfire=1");
+        game.Run("load level2", "wait 14");
+        var burning = Enemies()[0];
+        burning.dameGoblin = 10;
+        Throw(game, 2, Centre(burning));
+        Shoot(game, Centre(burning), 1);
+        Assert.False(burning.gameObject.activeSelf);
+        Assert.Equal(burning.CoinIndex, ManagerScore.Instance.scoreTarget);
     }
 
     [Fact]
@@ -227,6 +245,14 @@ public class LevelTests
             Assert.Contains(spots.Cast<Transform>().SelectMany(group => group.Cast<Transform>()), s => s.position.x == gunner.target.x && s.position.y == gunner.target.y);
         float drop = (1 - ManagerHeath.instance.HouseHeath.fillAmount) / 0.02f;
         Assert.True(drop >= 1 && Math.Abs(drop - Math.Round(drop)) < 0.01);
+
+        game = new Session("openlevel=25 tulanh=1 counttulanh=1");
+        game.Run("load level3", "wait 5.5");
+        shield = Enemies().Single(g => g.tag == "khien");
+        Throw(game, 3, Centre(shield));
+        var frozen = shield.transform.position;
+        game.Run("wait 3");
+        Assert.Equal(frozen, shield.transform.position);
     }
 
     [Fact]
@@ -235,8 +261,11 @@ public class LevelTests
         var game = new Session("openlevel=25");
         game.Run("load level6", "wait 14");
         var hatted = Enemies().Single(g => g.tag == "emnemy4");
+        float speed = hatted.speed;
         Shoot(game, Centre(hatted));
         Assert.Equal(0.8f, hatted.speed);
+        hatted.SetSpeedStart();
+        Assert.Equal(speed, hatted.speed);
         Assert.NotNull(hatted.MuObj.GetComponent<Rigidbody2D>());
         var fallen = hatted.MuObj.transform.position;
         game.Run("wait 0.2");
@@ -400,5 +429,13 @@ public class LevelTests
         game.Run("wait 1");
         Assert.Equal(4, Session.Pref("countboom"));
         Assert.Equal("4", ManagerItem.Instance.countBoom.text);
+
+        game = new Session("openlevel=5");
+        game.Run("load level5", "wait 10.5");
+        ufo = Engine.Components.OfType<FlyUFO>().Single();
+        at = ufo.transform.position;
+        way = (ufo.target.position - at).normalized * ufo.speed * 0.32f;
+        Assert.DoesNotContain("Error", Shoot(game, at + way));
+        Assert.False(ufo.gameObject.activeSelf);
     }
 }

@@ -51,9 +51,9 @@ public class ScreenTests
         var fps = Engine.Components.OfType<FPS>().Single().SHOW;
         Assert.Empty(fps.text);
         game.Run("wait 0.04");
-        Assert.Equal("FPS : 500", fps.text);
+        Assert.Equal("FPS : 54", fps.text);
         game.Run("wait 0.5");
-        Assert.Equal("FPS : 263", fps.text);
+        Assert.Equal("FPS : 50", fps.text);
         var goblin = Engine.Components.OfType<GoblinControler>().First(g => g.gameObject.activeSelf);
         game.Run("call UIManaer.PauseGamePlay", "call FPS.ReLoadPlay");
         Assert.Equal(1, Time.timeScale);

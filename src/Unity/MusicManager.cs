@@ -363,10 +363,10 @@ public class MusicManager : MonoBehaviour
                 button0.Play();
                 break;
             case 1:
-                button0.Play();
+                button1.Play();
                 break;
             case 2:
-                button0.Play();
+                button2.Play();
                 break;
         }
         indexButton++;

@@ -587,7 +587,8 @@ public class Shot : MonoBehaviour
                 if (timercountgun2 > timerdelaygun2)
                 {
                     timercountgun2 = 0;
-                        if (IgShot2[0].gameObject.activeInHierarchy)
+                        bool loaded2 = IgShot2[0].gameObject.activeInHierarchy;
+                        if (loaded2)
                         {
                             for (int i = IgShot2.Count - 1; i >= 0; i--)
                             {
@@ -603,7 +604,7 @@ public class Shot : MonoBehaviour
                             }
                             ManagerItem.Instance.SetItemGun2();
                         }
-                        if (IgShot2[0].gameObject.activeInHierarchy)
+                        if (loaded2)
                         {
 
                             indexpoint2 = Random.Range(0, 14);
@@ -644,7 +645,8 @@ public class Shot : MonoBehaviour
                 if (timercountgun3 > timerdelaygun3)
                 {
                     timercountgun3 = 0;
-                        if (IgShot3[0].gameObject.activeInHierarchy)
+                        bool loaded3 = IgShot3[0].gameObject.activeInHierarchy;
+                        if (loaded3)
                         {
                             for (int i = IgShot3.Count - 1; i >= 0; i--)
                             {
@@ -660,7 +662,7 @@ public class Shot : MonoBehaviour
                             }
                             ManagerItem.Instance.SetItemGun3();
                         }
-                        if (IgShot3[0].gameObject.activeInHierarchy)
+                        if (loaded3)
                         {
                             indexpoint3 = Random.Range(0, 8);
                             for (int i = 0; i < Bullet3.Count; i++)

@@ -97,12 +97,12 @@ public class FlyUFO : MonoBehaviour {
         if (other.gameObject.tag == "bum" || other.gameObject.tag == "bum2" || other.gameObject.tag == "bum3" || other.gameObject.tag == "bumboom" || other.gameObject.tag == "bumfire")
         {
             
-                if (!iseam)
+                if (!iseam && Sum.Count > 0)
                 {
                     iseam = true;
                     startmove = false;
 
-                    indexitem = Random.Range(0, Sum.Count - 1);
+                    indexitem = Random.Range(0, Sum.Count);
                     if (Sum[indexitem].gameObject.tag == "itemboom")
                     {
                         PlayerPrefs.SetInt("countboom", PlayerPrefs.GetInt("countboom") + 1);

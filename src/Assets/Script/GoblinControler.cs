@@ -78,6 +78,7 @@ public class GoblinControler : MonoBehaviour {
         flyTextEmnemy = transform.GetChild(1).transform.GetChild(1).GetComponent<Text>();
 
         damestart = dameGoblin;
+        speedSave = speed;
 
         if (flyTextEmnemy != null)
         {
@@ -247,7 +248,7 @@ public class GoblinControler : MonoBehaviour {
 
                 TrsBulletSum[i].gameObject.SetActive(true);
 
-                int index = Random.Range(0, TrsBulletTargetSum.Count - 1);
+                int index = Random.Range(0, TrsBulletTargetSum.Count);
 
                 TrsBulletSum[i].gameObject.GetComponent<GunSung>().SetMove(TrsBulletTargetSum[index].transform.position);
 
@@ -258,6 +259,10 @@ public class GoblinControler : MonoBehaviour {
     
     void SetDisKhien()
     {
+        if (istulanh)
+        {
+            return;
+        }
         startmove = true;
         if(transform.position == target)
         {
@@ -292,7 +297,7 @@ public class GoblinControler : MonoBehaviour {
 
             }
         }
-        if (isfire)
+        if (isfire && !isdie)
         {
             timecount += Time.deltaTime;
             if(timecount > timedelay)
@@ -486,7 +491,7 @@ public class GoblinControler : MonoBehaviour {
             if (dist < 0.4f)
             {
                 dameGoblin -= dameindex;
-                HouseHeath.fillAmount = HouseHeath.fillAmount - (dameindex / 100);
+                HouseHeath.fillAmount = HouseHeath.fillAmount - (dameindex / damestart);
                 if (dameGoblin < 1)
                 {
                     startmove = false;
@@ -507,7 +512,7 @@ public class GoblinControler : MonoBehaviour {
             else
             {
                 dameGoblin -= 0.6f * dameindex;
-                HouseHeath.fillAmount = HouseHeath.fillAmount - (0.6f * dameindex / 100);
+                HouseHeath.fillAmount = HouseHeath.fillAmount - (0.6f * dameindex / damestart);
                 if (dameGoblin < 1)
                 {
                     startmove = false;

@@ -63,7 +63,7 @@ public class SetP : MonoBehaviour
         attack.volume = 0.5f;
         move.volume = 0.3f;
 
-        indexMoveRandom = Random.Range(2, 5);
+        indexMoveRandom = Random.Range(2, 4);
     }
     public void MoveSound()
     {

@@ -521,7 +521,7 @@ public class UIStartGame : MonoBehaviour {
 		}
 	}
 	public void SetXanhXam (int coinbutton, GameObject Xanh, GameObject Xam) {
-		if (coinbutton < PlayerPrefs.GetInt ("coinsum")) {
+		if (coinbutton <= PlayerPrefs.GetInt ("coinsum")) {
 			if (!Xanh.activeInHierarchy) {
 				Xanh.SetActive (true);
 			}

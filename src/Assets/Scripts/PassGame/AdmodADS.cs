@@ -29,11 +29,13 @@ public class AdmodADS : MonoBehaviour
 		if (interstitial.IsLoaded())
 		{
 			interstitial.Show();
+			interstitial.LoadAd(new AdRequest());
 		}
 	}
 
 	void HandleRewardBasedVideoRewarded(object sender, EventArgs args)
 	{
 		UIManaer.Instance.RewardedCoinVideo();
+		rewardBasedVideo.LoadAd(new AdRequest(), idRewardVideo);
 	}
 }

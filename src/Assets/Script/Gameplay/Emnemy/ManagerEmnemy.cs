@@ -217,32 +217,32 @@ public class ManagerEmnemy : MonoBehaviour
                 Pointed.Add(PointRandom[Random]);
                 PointRandom.Remove(PointRandom[Random]);
                 {
-                    string co = Pointed[i].gameObject.name;
+                    string co = Pointed[Pointed.Count - 1].gameObject.name;
                     Str = co.Substring(1, 2);
                     StrOrder = Str.Substring(1);
                     Str = Str.Remove(1);
-                    SumEmnemyChanger[0].gameObject.transform.position = Pointed[i].gameObject.transform.position;
+                    SumEmnemyChanger[0].gameObject.transform.position = Pointed[Pointed.Count - 1].gameObject.transform.position;
                     switch (int.Parse(Str))
                     {
                         case 1:
                             int ServerIndex = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(1 + (ServerIndex / 10) + 0.2f));
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(1 + (ServerIndex / 10f) + 0.2f));
                             break;
                         case 2:
                             int ServerIndex1 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(2 + (ServerIndex1 / 10) + 0.2f));
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(2 + (ServerIndex1 / 10f) + 0.2f));
                             break;
                         case 3:
                             int ServerIndex2 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(3 + (ServerIndex2 / 10) + 0.2f));
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(3 + (ServerIndex2 / 10f) + 0.2f));
                             break;
                         case 4:
                             int ServerIndex3 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(4 + (ServerIndex3 / 10) + 0.2f));
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(4 + (ServerIndex3 / 10f) + 0.2f));
                             break;
                         case 5:
                             int ServerIndex4 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(5 + (ServerIndex4 / 10) + 0.2f));
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(5 + (ServerIndex4 / 10f) + 0.2f));
                             break;
                     }
                     switch (int.Parse(Str))

@@ -18,9 +18,9 @@ public class FPS : MonoBehaviour
 	void Update ()
     {
         timeleft -= Time.deltaTime;
+        deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
         if (timeleft <= 0f)
         {
-            deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
             float fps = 1.0f / deltaTime;
             fps = Mathf.Round(fps);
             SHOW.text = "FPS : " + fps.ToString();

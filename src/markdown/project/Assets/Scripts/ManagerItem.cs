@@ -357,7 +357,7 @@ public class ManagerItem : MonoBehaviour {
 			if(timecountUFO > delaytimerUFO) {
 
 				timecountUFO = 0;
-				if(isufoUP){
+				if(ufoboomcr < PlayerPrefs.GetInt("countboom") || ufofirecr < PlayerPrefs.GetInt("countfire") || ufogun2cr < PlayerPrefs.GetInt("countgun2") || ufogun3cr < PlayerPrefs.GetInt("countgun3") || ufotulanhcr < PlayerPrefs.GetInt("counttulanh")){
 
 					if(ufoboomcr <= PlayerPrefs.GetInt("countboom")){
 						if(ufoboomcr + 5 <= PlayerPrefs.GetInt("countboom")){

@@ -51,6 +51,7 @@ public class ManagerScore : MonoBehaviour {
 	public Text sumRemainting;
 
 	float timedelaycontinue = 1;
+	float timercountcontinue;
 
 	void Awake(){
 		Instance = this;
@@ -131,11 +132,11 @@ public class ManagerScore : MonoBehaviour {
 		}
 		
 		if(CountContinue >0){
-			timercount += Time.deltaTime;
+			timercountcontinue += Time.deltaTime;
 			
-			if(timercount > timedelaycontinue) {
+			if(timercountcontinue > timedelaycontinue) {
 				
-				timercount = 0;
+				timercountcontinue = 0;
 				
 				CountContinue--;
 

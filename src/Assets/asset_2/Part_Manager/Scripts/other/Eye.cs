@@ -28,7 +28,7 @@ public class Eye : MonoBehaviour
         indexcounteye = Random.Range(0, 5);
         for (int i = 0; i < indexcounteye; i++)
         {
-            index = Random.Range(0, EyeSum.Count-1);
+            index = Random.Range(0, EyeSum.Count);
             EyeSum[index].SetActive(true);
         }
     }
