@@ -17,6 +17,13 @@ public class LevelTests
     static string Shoot(Session game, Vector3 at, float wait = 0.5f) =>
         game.Run(Invariant($"touch {at.x} {at.y}"), "release", Invariant($"wait {wait}"));
 
+    // Shoots the flying UFO a little ahead of it.
+    static string ShootUfo(Session game, FlyUFO ufo)
+    {
+        var at = ufo.transform.position;
+        return Shoot(game, at + (ufo.target.position - at).normalized * ufo.speed * 0.32f);
+    }
+
     static void Throw(Session game, int item, Vector3 at) =>
         game.Run("call Shot.Clickdown " + item, Invariant($"move {at.x} {at.y}"), "call Shot.Clickup " + item, "wait 0.7");
 
@@ -416,9 +423,7 @@ public class LevelTests
         game.Run("wait 7.5");
         var ufo = Engine.Components.OfType<FlyUFO>().Single();
         Assert.True(ufo.gameObject.activeSelf);
-        var at = ufo.transform.position;
-        var way = (ufo.target.position - at).normalized * ufo.speed * 0.32f;
-        Shoot(game, at + way);
+        ShootUfo(game, ufo);
         Assert.False(ufo.gameObject.activeSelf);
         Assert.Equal(1, Session.Pref("countboom"));
         Assert.Contains(ufo.Sum, i => i.activeSelf && i.tag == "itemboom");
@@ -433,9 +438,7 @@ public class LevelTests
         game = new Session("openlevel=5");
         game.Run("load level5", "wait 10.5");
         ufo = Engine.Components.OfType<FlyUFO>().Single();
-        at = ufo.transform.position;
-        way = (ufo.target.position - at).normalized * ufo.speed * 0.32f;
-        Assert.DoesNotContain("Error", Shoot(game, at + way));
+        Assert.DoesNotContain("Error", ShootUfo(game, ufo));
         Assert.False(ufo.gameObject.activeSelf);
     }
 }
