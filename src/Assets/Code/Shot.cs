@@ -800,7 +800,7 @@ public class Shot : MonoBehaviour
     void SetAngle()
     {
         var difference = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0) - Obj().transform.position;
-        float rotationZ = Mathf.Atan2((float)difference.y, (float)difference.x) * Mathf.Rad2Deg;
+        float rotationZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
         Obj().transform.rotation = Quaternion.Euler(new Vector3(0, 0, rotationZ));
     }
 

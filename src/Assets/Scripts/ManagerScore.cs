@@ -60,9 +60,7 @@ public class ManagerScore : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		AndroidGoogleAnalytics inst = AndroidGoogleAnalytics.instance; 
-		
-		inst.SendView("Home Screen" + PlayerPrefs.GetInt("openlevel").ToString());
+		AndroidGoogleAnalytics.instance.SendView("Home Screen" + PlayerPrefs.GetInt("openlevel").ToString());
 		SetStartSettingSound ();
 	}
 	

@@ -217,8 +217,7 @@ public class ManagerEmnemy : MonoBehaviour
                 Pointed.Add(PointRandom[Random]);
                 PointRandom.Remove(PointRandom[Random]);
                 {
-                    string co = Pointed[Pointed.Count - 1].gameObject.name;
-                    Str = co.Substring(1, 2);
+                    Str = Pointed[Pointed.Count - 1].gameObject.name.Substring(1, 2);
                     StrOrder = Str.Substring(1);
                     Str = Str.Remove(1);
                     SumEmnemyChanger[0].gameObject.transform.position = Pointed[Pointed.Count - 1].gameObject.transform.position;
