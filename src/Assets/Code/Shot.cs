@@ -775,7 +775,7 @@ public class Shot : MonoBehaviour
             }
     }
     #endregion
-    GameObject Obj()
+    GameObject DirObj()
     {
         GameObject gameObject = null;
         switch (indexgun)
@@ -799,15 +799,15 @@ public class Shot : MonoBehaviour
     public Transform SetDirObjM16;
     void SetAngle()
     {
-        var difference = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0) - Obj().transform.position;
+        var difference = new Vector3(Camera.main.ScreenToWorldPoint(Input.mousePosition).x, Camera.main.ScreenToWorldPoint(Input.mousePosition).y, 0) - DirObj().transform.position;
         float rotationZ = Mathf.Atan2(difference.y, difference.x) * Mathf.Rad2Deg;
-        Obj().transform.rotation = Quaternion.Euler(new Vector3(0, 0, rotationZ));
+        DirObj().transform.rotation = Quaternion.Euler(new Vector3(0, 0, rotationZ));
     }
 
     public Transform PoShotGunEx;
     public Transform PoUziEx;
     public Transform PoM16Ex;
-    private Transform Trs()
+    private Transform PoEx()
     {
         Transform transform = null;
         switch (indexgun)
@@ -835,8 +835,8 @@ public class Shot : MonoBehaviour
                 {
                     if (!ExPlosionCanon[i].gameObject.activeInHierarchy)
                     {
-                        ExPlosionCanon[i].gameObject.transform.position = Trs().position;
-                        ExPlosionCanon[i].gameObject.transform.eulerAngles = new Vector3(Trs().eulerAngles.x, Trs().eulerAngles.y, Trs().eulerAngles.z);
+                        ExPlosionCanon[i].gameObject.transform.position = PoEx().position;
+                        ExPlosionCanon[i].gameObject.transform.eulerAngles = new Vector3(PoEx().eulerAngles.x, PoEx().eulerAngles.y, PoEx().eulerAngles.z);
                         ExPlosionCanon[i].gameObject.SetActive(true);
 
                         ExPlosionCanon.Remove(ExPlosionCanon[i].gameObject);
@@ -849,8 +849,8 @@ public class Shot : MonoBehaviour
                 {
                     if (!ExPlosionCanon2[i].gameObject.activeInHierarchy)
                     {
-                        ExPlosionCanon2[i].gameObject.transform.position = Trs().position;
-                        ExPlosionCanon2[i].gameObject.transform.eulerAngles = new Vector3(Trs().eulerAngles.x, Trs().eulerAngles.y, Trs().eulerAngles.z);
+                        ExPlosionCanon2[i].gameObject.transform.position = PoEx().position;
+                        ExPlosionCanon2[i].gameObject.transform.eulerAngles = new Vector3(PoEx().eulerAngles.x, PoEx().eulerAngles.y, PoEx().eulerAngles.z);
                         ExPlosionCanon2[i].gameObject.SetActive(true);
 
                         ExPlosionCanon2.Remove(ExPlosionCanon2[i].gameObject);
@@ -863,8 +863,8 @@ public class Shot : MonoBehaviour
                 {
                     if (!ExPlosionCanon3[i].gameObject.activeInHierarchy)
                     {
-                        ExPlosionCanon3[i].gameObject.transform.position = Trs().position;
-                        ExPlosionCanon3[i].gameObject.transform.eulerAngles = new Vector3(Trs().eulerAngles.x, Trs().eulerAngles.y, Trs().eulerAngles.z);
+                        ExPlosionCanon3[i].gameObject.transform.position = PoEx().position;
+                        ExPlosionCanon3[i].gameObject.transform.eulerAngles = new Vector3(PoEx().eulerAngles.x, PoEx().eulerAngles.y, PoEx().eulerAngles.z);
                         ExPlosionCanon3[i].gameObject.SetActive(true);
 
                         ExPlosionCanon3.Remove(ExPlosionCanon3[i].gameObject);

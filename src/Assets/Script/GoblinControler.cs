@@ -63,7 +63,7 @@ public class GoblinControler : MonoBehaviour {
 
     bool isdie;
 
-    string Str;
+    string StrIndex;
 
     public void SetSpeedStart()
     {
@@ -87,7 +87,7 @@ public class GoblinControler : MonoBehaviour {
         GetIndexEmnemy();
         ManagerOnj = ManagerEmnemy.Instance.BanSungObj.transform.parent.gameObject;
 
-        if (int.Parse(Str) == 14 || int.Parse(Str) == 15 || int.Parse(Str) == 16 || int.Parse(Str) == 17 || int.Parse(Str) == 18)
+        if (int.Parse(StrIndex) == 14 || int.Parse(StrIndex) == 15 || int.Parse(StrIndex) == 16 || int.Parse(StrIndex) == 17 || int.Parse(StrIndex) == 18)
         {
             TrsN1 = ManagerOnj.transform.GetChild(1).transform.GetChild(6).transform;
             TrsN2 = ManagerOnj.transform.GetChild(1).transform.GetChild(7).transform;
@@ -97,7 +97,7 @@ public class GoblinControler : MonoBehaviour {
             TrsBulletTarget = ManagerOnj.transform.GetChild(1).transform.GetChild(5).transform;
             TrsBullet = ManagerOnj.transform.GetChild(3).transform;
         }
-        else if (int.Parse(Str) == 12 || int.Parse(Str) == 13)
+        else if (int.Parse(StrIndex) == 12 || int.Parse(StrIndex) == 13)
         {
             TrsN1 = ManagerOnj.transform.GetChild(1).transform.GetChild(0).transform;
             TrsN2 = ManagerOnj.transform.GetChild(1).transform.GetChild(1).transform;
@@ -208,7 +208,7 @@ public class GoblinControler : MonoBehaviour {
 
         if(isgun)
         {
-            if (int.Parse(Str) == 12 || int.Parse(Str) == 13)
+            if (int.Parse(StrIndex) == 12 || int.Parse(StrIndex) == 13)
             {
                 anim.SetTrigger("attack");
 
@@ -308,7 +308,7 @@ public class GoblinControler : MonoBehaviour {
                     animBar.SetTrigger("flycoin");
                     startmove = false;
                     ManagerScore.Instance.scoreTarget += CoinIndex;
-                    if (int.Parse(Str) == 11)
+                    if (int.Parse(StrIndex) == 11)
                     {
                         ManagerEmnemy.Instance.isdieboss = true;
                     }
@@ -378,11 +378,11 @@ public class GoblinControler : MonoBehaviour {
                     animBar.SetTrigger("flycoin");
                     ManagerScore.Instance.scoreTarget += CoinIndex;
                     startmove = false;
-                    if (int.Parse(Str) < 14)
+                    if (int.Parse(StrIndex) < 14)
                     {
                         ManagerItem.Instance.CoinFlyEmnemy(transform.position);
                     }
-                    if (int.Parse(Str) == 11)
+                    if (int.Parse(StrIndex) == 11)
                     {
                         ManagerEmnemy.Instance.isdieboss = true;
                     }
@@ -404,11 +404,11 @@ public class GoblinControler : MonoBehaviour {
                     animBar.SetTrigger("flycoin");
                     ManagerScore.Instance.scoreTarget += CoinIndex;
                     startmove = false;
-                    if (int.Parse(Str) < 14)
+                    if (int.Parse(StrIndex) < 14)
                     {
                         ManagerItem.Instance.CoinFlyEmnemy(transform.position);
                     }
-                    if (int.Parse(Str) == 11)
+                    if (int.Parse(StrIndex) == 11)
                     {
                         ManagerEmnemy.Instance.isdieboss = true;
                     }
@@ -434,11 +434,11 @@ public class GoblinControler : MonoBehaviour {
             {
                 
                 startmove = false;
-                if (int.Parse(Str) < 14)
+                if (int.Parse(StrIndex) < 14)
                 {
                     ManagerItem.Instance.CoinFlyEmnemy(transform.position);
                 }
-                if (int.Parse(Str) == 11)
+                if (int.Parse(StrIndex) == 11)
                 {
                     ManagerEmnemy.Instance.isdieboss = true;
                 }
@@ -464,11 +464,11 @@ public class GoblinControler : MonoBehaviour {
             if (dameGoblin < 1)
             {
                 startmove = false;
-                if (int.Parse(Str) < 14)
+                if (int.Parse(StrIndex) < 14)
                 {
                     ManagerItem.Instance.CoinFlyEmnemy(transform.position);
                 }
-                if (int.Parse(Str) == 11)
+                if (int.Parse(StrIndex) == 11)
                 {
                     ManagerEmnemy.Instance.isdieboss = true;
                 }
@@ -495,7 +495,7 @@ public class GoblinControler : MonoBehaviour {
                 if (dameGoblin < 1)
                 {
                     startmove = false;
-                    if (int.Parse(Str) == 11)
+                    if (int.Parse(StrIndex) == 11)
                     {
                         ManagerEmnemy.Instance.isdieboss = true;
                     }
@@ -516,7 +516,7 @@ public class GoblinControler : MonoBehaviour {
                 if (dameGoblin < 1)
                 {
                     startmove = false;
-                    if (int.Parse(Str) == 11)
+                    if (int.Parse(StrIndex) == 11)
                     {
                         ManagerEmnemy.Instance.isdieboss = true;
                     }
@@ -600,26 +600,26 @@ public class GoblinControler : MonoBehaviour {
     void SetExEmnemy()
     {
         GetIndexEmnemy();
-        ExplosionEmnemy.Instance.SetEx(int.Parse(Str), transform.GetChild(3).transform.position);
+        ExplosionEmnemy.Instance.SetEx(int.Parse(StrIndex), transform.GetChild(3).transform.position);
     }
     void GetIndexEmnemy()
     {
-        Str = gameObject.name;
-        for (int i = 0; i < Str.Length; i++)
+        StrIndex = gameObject.name;
+        for (int i = 0; i < StrIndex.Length; i++)
         {
-            if (Str[i] == ' ')
+            if (StrIndex[i] == ' ')
             {
-                Str = Str.Substring(0, i);
+                StrIndex = StrIndex.Substring(0, i);
                 break;
             }
         }
-        if (Str.Length == 7)
+        if (StrIndex.Length == 7)
         {
-            Str = Str.Substring(6);
+            StrIndex = StrIndex.Substring(6);
         }
-        if (Str.Length == 8)
+        if (StrIndex.Length == 8)
         {
-            Str = Str.Substring(6);
+            StrIndex = StrIndex.Substring(6);
         }
     }
     public void PhuThuy()

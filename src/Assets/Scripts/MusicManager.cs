@@ -22,7 +22,7 @@ public class MusicManager : MonoBehaviour
     int indexshot_reload;
 
     public AudioSource m16_Reload0;
-    int indexm16_reload;
+    int indexm16uzi_shot;
     public AudioSource m16_shot0, m16_shot1, m16_shot2, m16_shot3, m16_shot4;
 
     public AudioSource uzi_Reload0;
@@ -271,7 +271,7 @@ public class MusicManager : MonoBehaviour
     public void M16_Shot()
     {
         if (!isSoundSetting) return;
-        switch (indexm16_reload)
+        switch (indexm16uzi_shot)
         {
             case 0:
                 m16_shot0.Play();
@@ -289,10 +289,10 @@ public class MusicManager : MonoBehaviour
                 m16_shot4.Play();
                 break;
         }
-        indexm16_reload++;
-        if (indexm16_reload > 4)
+        indexm16uzi_shot++;
+        if (indexm16uzi_shot > 4)
         {
-            indexm16_reload = 0;
+            indexm16uzi_shot = 0;
         }
     }
 
@@ -305,7 +305,7 @@ public class MusicManager : MonoBehaviour
     public void Uzi_Shot()
     {
         if (!isSoundSetting) return;
-        switch (indexm16_reload)
+        switch (indexm16uzi_shot)
         {
             case 0:
                 uzi_shot0.Play();
@@ -323,10 +323,10 @@ public class MusicManager : MonoBehaviour
                 uzi_shot4.Play();
                 break;
         }
-        indexm16_reload++;
-        if (indexm16_reload > 4)
+        indexm16uzi_shot++;
+        if (indexm16uzi_shot > 4)
         {
-            indexm16_reload = 0;
+            indexm16uzi_shot = 0;
         }
     }
 

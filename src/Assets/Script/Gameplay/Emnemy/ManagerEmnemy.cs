@@ -13,7 +13,7 @@ public class ManagerEmnemy : MonoBehaviour
     public List<GameObject> SumEmnemyChanger = new List<GameObject>();
     public List<GameObject> SumEmnemyAttack = new List<GameObject>();
     public List<GameObject> SumDemoItem = new List<GameObject>();
-    string Str;
+    string StrRow;
     string StrOrder;
     public Transform TrasSumEmnemy;
     string nameLv;
@@ -213,53 +213,53 @@ public class ManagerEmnemy : MonoBehaviour
         {
             if (SumEmnemyChanger[0].gameObject.tag != "gift")
             {
-                int Random = UnityEngine.Random.Range(0, PointRandom.Count);
-                Pointed.Add(PointRandom[Random]);
-                PointRandom.Remove(PointRandom[Random]);
+                int indexrd = Random.Range(0, PointRandom.Count);
+                Pointed.Add(PointRandom[indexrd]);
+                PointRandom.Remove(PointRandom[indexrd]);
                 {
-                    Str = Pointed[Pointed.Count - 1].gameObject.name.Substring(1, 2);
-                    StrOrder = Str.Substring(1);
-                    Str = Str.Remove(1);
+                    StrRow = Pointed[Pointed.Count - 1].gameObject.name.Substring(1, 2);
+                    StrOrder = StrRow.Substring(1);
+                    StrRow = StrRow.Remove(1);
                     SumEmnemyChanger[0].gameObject.transform.position = Pointed[Pointed.Count - 1].gameObject.transform.position;
-                    switch (int.Parse(Str))
+                    switch (int.Parse(StrRow))
                     {
                         case 1:
-                            int ServerIndex = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(1 + (ServerIndex / 10f) + 0.2f));
+                            int indexOrder = int.Parse(StrOrder);
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(1 + (indexOrder / 10f) + 0.2f));
                             break;
                         case 2:
-                            int ServerIndex1 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(2 + (ServerIndex1 / 10f) + 0.2f));
+                            int indexOrder1 = int.Parse(StrOrder);
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(2 + (indexOrder1 / 10f) + 0.2f));
                             break;
                         case 3:
-                            int ServerIndex2 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(3 + (ServerIndex2 / 10f) + 0.2f));
+                            int indexOrder2 = int.Parse(StrOrder);
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(3 + (indexOrder2 / 10f) + 0.2f));
                             break;
                         case 4:
-                            int ServerIndex3 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(4 + (ServerIndex3 / 10f) + 0.2f));
+                            int indexOrder3 = int.Parse(StrOrder);
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(4 + (indexOrder3 / 10f) + 0.2f));
                             break;
                         case 5:
-                            int ServerIndex4 = int.Parse(StrOrder);
-                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(5 + (ServerIndex4 / 10f) + 0.2f));
+                            int indexOrder4 = int.Parse(StrOrder);
+                            SumEmnemyChanger[0].gameObject.transform.position = new Vector3(SumEmnemyChanger[0].gameObject.transform.position.x, SumEmnemyChanger[0].gameObject.transform.position.y, -(5 + (indexOrder4 / 10f) + 0.2f));
                             break;
                     }
-                    switch (int.Parse(Str))
+                    switch (int.Parse(StrRow))
                     {
                         case 1:
-                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(Str) - 1].gameObject.transform.position, int.Parse(Str));
+                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(StrRow) - 1].gameObject.transform.position, int.Parse(StrRow));
                             break;
                         case 2:
-                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(Str) - 1].gameObject.transform.position, int.Parse(Str));
+                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(StrRow) - 1].gameObject.transform.position, int.Parse(StrRow));
                             break;
                         case 3:
-                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(Str) - 1].gameObject.transform.position, int.Parse(Str));
+                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(StrRow) - 1].gameObject.transform.position, int.Parse(StrRow));
                             break;
                         case 4:
-                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(Str) - 1].gameObject.transform.position, int.Parse(Str));
+                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(StrRow) - 1].gameObject.transform.position, int.Parse(StrRow));
                             break;
                         case 5:
-                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(Str) - 1].gameObject.transform.position, int.Parse(Str));
+                            SumEmnemyChanger[0].gameObject.GetComponent<GoblinControler>().SetTarget(PointTarget[int.Parse(StrRow) - 1].gameObject.transform.position, int.Parse(StrRow));
                             break;
                     }
                 }

@@ -63,7 +63,7 @@ public class LoadingScene : MonoBehaviour
         StartCoroutine(LoadAsync(sceneToLoad));
     }
 
-    IEnumerator LoadAsync(string levelNanme)
+    IEnumerator LoadAsync(string levelName)
     {
         // Show loading visuals.
         ShowLoadingVisuals();
@@ -72,7 +72,7 @@ public class LoadingScene : MonoBehaviour
         yield return null;
 
         // Begin the AsyncOperation and store a reference to it for the isDone property.
-        StartOperation(levelNanme);
+        StartOperation(levelName);
 
         // Store the progress of the operation so we only respond to changes.
         float lastProgress = 0f;
