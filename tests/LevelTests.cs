@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static System.FormattableString;
 
-// J11–J19: the levels, played through the example's scenes. Goblins come in at the right
+// The levels, played through the example's scenes. Goblins come in at the right
 // and stand still once they reach their targets by the house (x -5.5), about 14 s in.
 public class LevelTests
 {

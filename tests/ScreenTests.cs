@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J20–J22: the loading screens, the FPS counter and the effects.
+// The loading screens, the FPS counter and the effects.
 public class ScreenTests
 {
     static string Scene() => SceneManager.GetActiveScene().name;

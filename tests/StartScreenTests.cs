@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J1–J10: the start screen, played through the example's scenes.
+// The start screen, played through the example's scenes.
 public class StartScreenTests
 {
     static Dictionary<string, int> Prefs() => PlayerPrefs.All.ToDictionary(p => p.Key, p => p.Value);
